@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One distance mark: once that far is covered, the obstacle setup listed here is applied.
+/// One distance mark: once that far is covered, the obstacle setup and power-up rate listed here
+/// are applied.
 /// </summary>
 [System.Serializable]
 public class ObstaculesPowerUpsMarksArray
@@ -42,6 +43,13 @@ public class ObstaculeAndPowerUpManager : MonoBehaviour
     public float obsHardHighMinDist;
     [Tooltip("A dist maxima dos obstaculos superiores qd tiver no modo Dificil Embaixo")]
     public float obsHardHighMaxDist;
+
+    public float powerUpLowMinDist;
+    public float powerUpLowMaxDist;
+    public float powerUpMediumMinDist;
+    public float powerUpMediumMaxDist;
+    public float powerUpHighMinDist;
+    public float powerUpHighMaxDist;
 
 
 
@@ -117,6 +125,49 @@ public class ObstaculeAndPowerUpManager : MonoBehaviour
 
                 shadowObsSpawnerHigh.minDistance = obsHardHighMinDist;
                 shadowObsSpawnerHigh.maxDistance = obsHardHighMaxDist;
+                break;
+        }
+
+        switch (obstaculesPowerUpsMarksArray[obstaculesPowerUpsMarkLvl].powerUpSetup)
+        {
+            case ObstaculesPowerUpsMarksArray.PowerUpSpawnRate.Low:
+                extraJumpLightSpawnerHigh.minDistance = powerUpLowMinDist;
+                extraJumpLightSpawnerHigh.maxDistance = powerUpLowMaxDist;
+
+                extraJumpLightSpawnerLow.minDistance = powerUpLowMinDist;
+                extraJumpLightSpawnerLow.maxDistance = powerUpLowMaxDist;
+
+                extraJumpShadowSpawnerLow.minDistance = powerUpLowMinDist;
+                extraJumpShadowSpawnerLow.maxDistance = powerUpLowMaxDist;
+
+                extraJumpShadowSpawnerHigh.minDistance = powerUpLowMinDist;
+                extraJumpShadowSpawnerHigh.maxDistance = powerUpLowMaxDist;
+                break;
+            case ObstaculesPowerUpsMarksArray.PowerUpSpawnRate.Medium:
+                extraJumpLightSpawnerHigh.minDistance = powerUpMediumMinDist;
+                extraJumpLightSpawnerHigh.maxDistance = powerUpMediumMaxDist;
+
+                extraJumpLightSpawnerLow.minDistance = powerUpMediumMinDist;
+                extraJumpLightSpawnerLow.maxDistance = powerUpMediumMaxDist;
+
+                extraJumpShadowSpawnerLow.minDistance = powerUpMediumMinDist;
+                extraJumpShadowSpawnerLow.maxDistance = powerUpMediumMaxDist;
+
+                extraJumpShadowSpawnerHigh.minDistance = powerUpMediumMinDist;
+                extraJumpShadowSpawnerHigh.maxDistance = powerUpMediumMaxDist;
+                break;
+            case ObstaculesPowerUpsMarksArray.PowerUpSpawnRate.High:
+                extraJumpLightSpawnerHigh.minDistance = powerUpHighMinDist;
+                extraJumpLightSpawnerHigh.maxDistance = powerUpHighMaxDist;
+
+                extraJumpLightSpawnerLow.minDistance = powerUpHighMinDist;
+                extraJumpLightSpawnerLow.maxDistance = powerUpHighMaxDist;
+
+                extraJumpShadowSpawnerLow.minDistance = powerUpHighMinDist;
+                extraJumpShadowSpawnerLow.maxDistance = powerUpHighMaxDist;
+
+                extraJumpShadowSpawnerHigh.minDistance = powerUpHighMinDist;
+                extraJumpShadowSpawnerHigh.maxDistance = powerUpHighMaxDist;
                 break;
         }
 
