@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
 
 
         // Fades to white, turns it to black, then reloads the same scene to start over.
-        fadePanel.FadeOut(1f);
+        fadePanel.FadeOut(0.5f);
         yield return new WaitForSeconds(0.75f);
         fadePanel.FadePanelFromWhiteToBlack(0.5f);
         yield return new WaitForSeconds(0.75f);

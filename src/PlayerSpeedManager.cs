@@ -85,13 +85,11 @@ public class PlayerSpeedManager : MonoBehaviour
 
     void IncreaseSpeedPeriodically()
     {
-        // Once max speed is reached this returns without rescheduling itself, so the periodic
-        // increase stops for good.
+        // At max speed only the marks are checked; the call below still reschedules.
         if (movingSpeed >= maxMovingSpeed)
-            return;
-
+            CheckNewSpeedMark();
         // After game over the speed is left as it is, but the call below still reschedules.
-        if (movingSpeed <= maxMovingSpeed && gameManager.isGameOver == false)
+        else if (movingSpeed <= maxMovingSpeed && gameManager.isGameOver == false)
         {
             SetMovingSpeed(movingSpeed + incrementOverTime);
             CheckNewSpeedMark();
@@ -143,7 +141,7 @@ public class PlayerSpeedManager : MonoBehaviour
 
         if (newMovingSpeed > movingSpeed) //If it's gonna increase the speed
         {
-            while (movingSpeed < newMovingSpeed && gameManager.isGameOver == false)
+            while (movingSpeed < newMovingSpeed && movingSpeed < maxMovingSpeed && gameManager.isGameOver == false)
             {
                 SetMovingSpeed(movingSpeed + incrementOfSpeedPerSec * Time.deltaTime);
                 yield return null;

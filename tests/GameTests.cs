@@ -94,9 +94,10 @@ public class GameTests
     [Fact]
     public void SpeedRisesOnItsTimerUpToTheMaximum()
     {
-        Load(1);
+        Load(0);
         var speed = Find<PlayerSpeedManager>();
         speed.maxMovingSpeed = 2f;
+        speed.distToUnlockModes = 10f;
         StartRun();
         Run(1f);
         Assert.Equal(1.6f, speed.movingSpeed, 4);
@@ -104,6 +105,8 @@ public class GameTests
         Assert.Equal(2f, speed.movingSpeed);
         Run(6f);
         Assert.Equal(2f, speed.movingSpeed);
+        // Marks are still checked at the maximum.
+        Assert.True(speed.isGameModesUnlocked);
     }
 
     [Fact]
