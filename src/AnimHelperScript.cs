@@ -45,7 +45,7 @@ public class AnimHelperScript : MonoBehaviour
     IEnumerator RotateChar90Routine(int numOfFrames, float angle)
     {
         int currentFrame = 0;
-        float rotIncrementPerFrame = angle / (float)numOfFrames;
+        float rotIncrementPerFrame = angle / numOfFrames;
 
         while (currentFrame < numOfFrames)
         {
